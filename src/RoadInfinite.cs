@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+using UnityScript;
+using UnityScript.Lang;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+
+
+[System.Serializable]
+public class RoadInfinite : MonoBehaviour
+{
+	public GameObject[] road_;
+	public Vector3 init_ = ((Vector3)Vector3.zero);
+	public float next_pos = ((float)0);
+	public float inc_ = ((float)1996);
+	public GameObject cam_;
+	public bool bool_ = ((bool)false);
+	public int i = ((int)1);
+	public virtual void Start()
+	{
+		// -1 equals SleepTimeout.NeverSleep, keeping the screen on during play.
+		Screen.sleepTimeout = -1;
+		cam_ = GameObject.FindGameObjectWithTag("MainCamera");
+		bool_ = false;
+	}
+	
+	public virtual void Update()
+	{
+		// Once the camera is 300 units past piece i, the next piece in turn jumps forward by 2 *
+		// inc_; for example, z 1996 becomes 5988.
+		if (!(cam_.transform.position.z <= road_[i].transform.position.z + 300))
+		{
+			if (i >= road_.Length - 1)
+			{
+				i = 0;
+			}
+			else
+			{
+				i++;
+			}
+			float num = (float)(road_[i].transform.position.z + (float)(inc_ * 2));
+			Vector3 position = (Vector3)road_[i].transform.position;
+			float z;
+			position.z = (float)(z = (float)num);
+			Vector3 vector;
+			road_[i].transform.position = (Vector3)(vector = (Vector3)position);
+		}
+	}
+}
