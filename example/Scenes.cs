@@ -140,6 +140,7 @@ public static class Scenes
 		control.objsound_ = Sound(Make("Music", Vector3.zero), "race_music");
 		var bullet = Make("Bullet", Vector3.zero, tag: "Bullet");
 		Box(bullet, 0.2f, 0.2f, 0.2f, true);
+		bullet.AddComponent<Bullet>().speed = 60;
 		bullet.AddComponent<destroyThisTimed>().destroyTime = 3;
 		Host.Prefab(bullet);
 		control.bikes_ = new GameObject[3];

@@ -136,9 +136,8 @@ public class BikeSelect : MonoBehaviour {
 						audio.clip = purchase_sound;
 						audio.Play ();
 					}
-					// Strictly less than: with cash equal to the price the purchase is refused,
-					// e.g. price 500 with 500 cash plays the buzz sound.
-					if(price_[PlayerPrefs.GetInt("Bike_Num", 0)] < PlayerPrefs.GetInt("Cash", 0)){
+					// Cash equal to the price is enough, e.g. price 500 with 500 cash buys the bike.
+					if(price_[PlayerPrefs.GetInt("Bike_Num", 0)] <= PlayerPrefs.GetInt("Cash", 0)){
 						if(PlayerPrefs.GetInt("Sound", 0) == 0){
 							audio.clip = purchase_sound;
 							audio.Play ();

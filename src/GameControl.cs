@@ -58,6 +58,9 @@ public class GameControl : MonoBehaviour
 	public void GameOver()
 	{
 		gameOver = true;
+		float distance = bikes_[PlayerPrefs.GetInt("Bike_Num",0)].transform.position.z / 200;
+		if(distance > PlayerPrefs.GetFloat("HighScore", 0))
+			PlayerPrefs.SetFloat("HighScore", distance);
 	}
 	
 	public void OnGUI()

@@ -142,9 +142,14 @@ public class Opponent_AI : MonoBehaviour
 		gameObject.transform.position = temp;
 		cur_x = gameObject.transform.position.x;
 		
-		// Wheels and body always ease back to straight here; the left and right steering poses are
-		// not used.
-		StraightLine();
+		// Steering poses apply only while more than 0.75 from the target. Closer than that, the
+		// car straightens.
+		if(cur_x > des_x + 0.75f)
+			LineChangeleft ();
+		else if(cur_x < des_x - 0.75f)
+			LineChangeright ();
+		else
+			StraightLine ();
 	}
 	
 	public void StraightLine ()
@@ -217,7 +222,7 @@ public class Opponent_AI : MonoBehaviour
 	{
 		if(obj.gameObject.tag.Equals("Player"))
 		{
-			// Hitting the player kills the car's motion, and game_over is set 1 s later.
+			// Hitting the player kills the car's motion, and the race ends 1 s later.
 			gameObject.rigidbody.velocity = Vector3.zero;
 			gameObject.rigidbody.angularVelocity = Vector3.zero;
 			StartCoroutine(Hit_Brake());
@@ -259,6 +264,6 @@ public class Opponent_AI : MonoBehaviour
 	public IEnumerator Hit_Brake()
 	{
 		yield return new WaitForSeconds(1f);
-		game_over = true;
+		game_control.GameOver();
 	}
 }
