@@ -7,10 +7,14 @@ using UnityEngine;
 
 Scenes.Register();
 Host.Load(0);
-Host.Frame();
-string line;
-while (!Host.quit && (line = Console.ReadLine()) != null)
+while (!Host.quit)
 {
+	// A newly loaded scene runs its first frame before the next command, so that it is on screen.
+	if (Host.loaded)
+		Host.Frame();
+	var line = Console.ReadLine();
+	if (line == null)
+		break;
 	var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 	try
 	{
@@ -38,8 +42,7 @@ static void Command(string[] words)
 			Host.Frame();
 			break;
 		case "click":
-			var button = Host.drawn.Last(d => d.kind == "button" && d.name == words[1]);
-			Host.Click(button.rect.x + button.rect.width / 2, button.rect.y + button.rect.height / 2);
+			Host.Click(words[1]);
 			Host.Frame();
 			break;
 		case "send":

@@ -71,7 +71,6 @@ public static class Scenes
 	static GameObject Car(string name, Vector3 position, float speed, out WheelCollider[] wheels, out Transform left, out Transform right)
 	{
 		var car = Make(name, position);
-		car.transform.localEulerAngles = new Vector3(0, -90, 0);
 		car.AddComponent<Rigidbody>().velocity = new Vector3(0, 0, speed);
 		Box(car, 2, 1.5f, 4);
 		wheels = new WheelCollider[4];
@@ -79,6 +78,7 @@ public static class Scenes
 			wheels[i] = Make("Wheel" + i, new Vector3(i % 2 == 0 ? -0.9f : 0.9f, -0.4f, i < 2 ? 1.3f : -1.3f), car.transform).AddComponent<WheelCollider>();
 		left = Make("WheelMeshLeft", new Vector3(-0.9f, -0.4f, 1.3f), car.transform).transform;
 		right = Make("WheelMeshRight", new Vector3(0.9f, -0.4f, 1.3f), car.transform).transform;
+		car.transform.localEulerAngles = new Vector3(0, -90, 0);
 		return car;
 	}
 

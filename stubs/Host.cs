@@ -21,7 +21,7 @@ namespace UnityEngine
 		public static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
 		public static readonly List<string> log = new List<string>();
 		public static List<Drawn> drawn = new List<Drawn>();
-		public static bool quit;
+		public static bool quit, loaded;
 		public static int level = -1;
 		internal static List<GameObject> scene = new List<GameObject>();
 		internal static bool building;
@@ -40,7 +40,15 @@ namespace UnityEngine
 
 		public static void Scene(int index, string name, Action build) => scenes[index] = (name, build);
 		public static void Press(KeyCode keyCode) => pressed = keyCode;
-		public static void Click(float x, float y) => click = new Vector2(x, y);
+
+		/// <summary>
+		/// Clicks the middle of the button last drawn with that style; the next frame's GUI takes it.
+		/// </summary>
+		public static void Click(string style)
+		{
+			var r = drawn.LastOrDefault(d => d.kind == "button" && d.name == style)?.rect ?? throw new ArgumentException("no button " + style + " on screen");
+			click = new Vector2(r.x + r.width / 2, r.y + r.height / 2);
+		}
 
 		public static void Write(string line)
 		{
@@ -58,6 +66,7 @@ namespace UnityEngine
 			Time.timeScale = 1;
 			time = 0;
 			quit = false;
+			pressed = null;
 			Random.next = new System.Random(0);
 		}
 
@@ -71,6 +80,7 @@ namespace UnityEngine
 			touching.Clear();
 			next = null;
 			level = index;
+			loaded = true;
 			Write($"[scene] {index} {scenes[index].name}");
 			building = true;
 			scenes[index].build();
@@ -98,6 +108,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			frame++;
+			loaded = false;
 			key = pressed;
 			pressed = null;
 			Time.deltaTime = Time.timeScale * FrameTime;
@@ -126,10 +137,13 @@ namespace UnityEngine
 			foreach (var a in all.OfType<Animator>())
 				Each(a.gameObject.components.OfType<MonoBehaviour>().ToList(), "OnAnimatorIK");
 			Move();
+			// As in Unity, a click is an event of its own for OnGUI, before the repaint that is recorded.
+			if (click != null)
+				Each(live, "OnGUI");
+			click = null;
 			drawn = new List<Drawn>();
 			Each(live, "OnGUI");
 			key = null;
-			click = null;
 			foreach (var d in doomed.ToList())
 				if (time >= d.at - 1e-4)
 				{
