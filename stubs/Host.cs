@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop and scene loading, and the handle that the host program
 // (example/) and the tests drive it by: register scenes, load one, run frames, press a key, click a
-// screen point, read what was drawn and logged, and know that the game quit. Not part of Unity's API.
+// drawn button, read what was drawn and logged, and know that the game quit. Not part of Unity's API.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -115,7 +115,7 @@ namespace UnityEngine
 			time += Time.deltaTime;
 			var all = Components();
 			var live = all.OfType<MonoBehaviour>().ToList();
-			foreach (var c in live.Where(c => c && !c.started))
+			foreach (var c in live.Where(c => c && !c.started && c.gameObject.live))
 			{
 				Wake(c);
 				c.started = true;
