@@ -20,7 +20,7 @@ while (!Host.quit)
 	{
 		Command(words);
 	}
-	catch (Exception e) when (words.Length > 0)
+	catch (Exception e)
 	{
 		Console.WriteLine($"[error] {line}: {e.Message}");
 	}

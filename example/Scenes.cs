@@ -26,12 +26,10 @@ public static class Scenes
 	static T Placeholders<T>(T script)
 	{
 		foreach (var f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
-			if (f.GetValue(script) == null && f.FieldType == typeof(GUIStyle))
-				f.SetValue(script, new GUIStyle { name = f.Name });
-			else if (f.GetValue(script) == null && f.FieldType == typeof(Texture))
-				f.SetValue(script, Tex(f.Name));
-			else if (f.GetValue(script) == null && f.FieldType == typeof(AudioClip))
-				f.SetValue(script, new AudioClip { name = f.Name });
+			if (f.GetValue(script) == null)
+				f.SetValue(script, f.FieldType == typeof(GUIStyle) ? new GUIStyle { name = f.Name }
+					: f.FieldType == typeof(Texture) ? Tex(f.Name)
+					: f.FieldType == typeof(AudioClip) ? new AudioClip { name = f.Name } : null);
 		return script;
 	}
 
