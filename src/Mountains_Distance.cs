@@ -10,7 +10,7 @@ using Boo.Lang.Runtime;
 public class Mountains_Distance : MonoBehaviour
 {
 	public GameObject player;
-	public float distance = ((float)0);
+	public float distance = 0;
 	public GameControl gameControl;
 	public virtual void Start()
 	{
@@ -21,11 +21,8 @@ public class Mountains_Distance : MonoBehaviour
 	public virtual void Update()
 	{
 		// Keeps this object a fixed distance along z from the bike; x and y stay put.
-		float num = (float)(player.transform.position.z + distance);
-		Vector3 position = (Vector3)this.gameObject.transform.position;
-		float z;
-		position.z = (float)(z = (float)num);
-		Vector3 vector;
-		this.gameObject.transform.position = (Vector3)(vector = (Vector3)position);
+		Vector3 position = this.gameObject.transform.position;
+		position.z = player.transform.position.z + distance;
+		this.gameObject.transform.position = position;
 	}
 }

@@ -10,12 +10,12 @@ using Boo.Lang.Runtime;
 public class RoadInfinite : MonoBehaviour
 {
 	public GameObject[] road_;
-	public Vector3 init_ = ((Vector3)Vector3.zero);
-	public float next_pos = ((float)0);
-	public float inc_ = ((float)1996);
+	public Vector3 init_ = Vector3.zero;
+	public float next_pos = 0;
+	public float inc_ = 1996;
 	public GameObject cam_;
-	public bool bool_ = ((bool)false);
-	public int i = ((int)1);
+	public bool bool_ = false;
+	public int i = 1;
 	public virtual void Start()
 	{
 		// -1 equals SleepTimeout.NeverSleep, keeping the screen on during play.
@@ -38,12 +38,9 @@ public class RoadInfinite : MonoBehaviour
 			{
 				i++;
 			}
-			float num = (float)(road_[i].transform.position.z + (float)(inc_ * 2));
-			Vector3 position = (Vector3)road_[i].transform.position;
-			float z;
-			position.z = (float)(z = (float)num);
-			Vector3 vector;
-			road_[i].transform.position = (Vector3)(vector = (Vector3)position);
+			Vector3 position = road_[i].transform.position;
+			position.z += inc_ * 2;
+			road_[i].transform.position = position;
 		}
 	}
 }

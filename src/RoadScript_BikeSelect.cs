@@ -9,10 +9,10 @@ using Boo.Lang.Runtime;
 [System.Serializable]
 public class RoadScript_BikeSelect : MonoBehaviour
 {
-	public float speed = ((float)0);
+	public float speed = 0;
 	public GameObject[] road_;
-	private float min_point = ((float)0);
-	private float max_point = ((float)0);
+	private float min_point = 0;
+	private float max_point = 0;
 	public int i = 1;
 	public virtual void Start()
 	{
@@ -24,18 +24,12 @@ public class RoadScript_BikeSelect : MonoBehaviour
 		// second, so the array needs at least two pieces.
 		if (!(road_[i].transform.position.x <= -50f))
 		{
-			float num = (float)(road_[0].transform.position.x - (float)(Time.deltaTime * (float)speed));
-			Vector3 position = (Vector3)road_[0].transform.position;
-			float x;
-			position.x = (float)(x = (float)num);
-			Vector3 vector;
-			road_[0].transform.position = (Vector3)(vector = (Vector3)position);
-			float num2 = (float)(road_[1].transform.position.x - (float)(Time.deltaTime * (float)speed));
-			Vector3 position2 = (Vector3)road_[1].transform.position;
-			float x2;
-			position2.x = (float)(x2 = (float)num2);
-			Vector3 vector2;
-			road_[1].transform.position = (Vector3)(vector2 = (Vector3)position2);
+			Vector3 position = road_[0].transform.position;
+			position.x -= Time.deltaTime * speed;
+			road_[0].transform.position = position;
+			Vector3 position2 = road_[1].transform.position;
+			position2.x -= Time.deltaTime * speed;
+			road_[1].transform.position = position2;
 		}
 		else
 		{
@@ -49,12 +43,9 @@ public class RoadScript_BikeSelect : MonoBehaviour
 			{
 				i++;
 			}
-			float num = (float)352.76934814453127f;
-			Vector3 position = (Vector3)road_[i].transform.position;
-			float x;
-			position.x = (float)(x = (float)num);
-			Vector3 vector;
-			road_[i].transform.position = (Vector3)(vector = (Vector3)position);
+			Vector3 position = road_[i].transform.position;
+			position.x = 352.76934814453127f;
+			road_[i].transform.position = position;
 		}
 	}
 }

@@ -9,7 +9,7 @@ using Boo.Lang.Runtime;
 [System.Serializable]
 public class destroyThisTimed : MonoBehaviour
 {
-	public float destroyTime = ((float)5);
+	public float destroyTime = 5;
 	public virtual void Start()
 	{
 		// Removes the whole object destroyTime seconds after it starts, 5 by default.
