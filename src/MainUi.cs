@@ -42,7 +42,7 @@ public class MainUi : MonoBehaviour
 	{
 		// Time scale is reset to 1 so the WaitForSeconds in loadNext and the deltaTime-driven
 		// loading bar run at real speed.
-		Time.timeScale = ((float)1);
+		Time.timeScale = 1;
 		// Seeds the counter to 1 on first run; an odd value skips the second interstitial here and
 		// on Play.
 		if (PlayerPrefs.HasKey("MenuAdCheck") == false)
@@ -50,7 +50,7 @@ public class MainUi : MonoBehaviour
 			PlayerPrefs.SetInt("MenuAdCheck", 1);
 		}
 		PlayerPrefs.SetInt("MenuAdCheck", PlayerPrefs.GetInt("MenuAdCheck"));
-		print(RuntimeServices.op_Addition("MenuAd..: ", (object)PlayerPrefs.GetInt("MenuAdCheck")));
+		print(RuntimeServices.op_Addition("MenuAd..: ", PlayerPrefs.GetInt("MenuAdCheck")));
 		QuitBG.SetActive(false);
 		PlayerPrefs.SetInt("SendAnalytics", 1);
 		PlayerPrefs.SetString("ShowAdmobInterstitial", "No");
@@ -64,7 +64,7 @@ public class MainUi : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound"));
 		}
-		print(RuntimeServices.op_Addition("sound: ", (object)PlayerPrefs.GetInt("Sound")));
+		print(RuntimeServices.op_Addition("sound: ", PlayerPrefs.GetInt("Sound")));
 		if (PlayerPrefs.GetInt("Sound", 0) == 0)
 		{
 			objsound_.audio.Play();
@@ -124,12 +124,12 @@ public class MainUi : MonoBehaviour
 	
 	public virtual void Quit_PopUp()
 	{
-		GUI.DrawTexture(new Rect((float)(Swidth / 2 - 640), (float)0, (float)((int)1280), (float)((int)800)), quit_);
-		if (GUI.Button(new Rect((float)((int)(Swidth - 1060)), (float)((int)(Sheight - 330)), (float)((int)330), (float)((int)90)), string.Empty, yes_))
+		GUI.DrawTexture(new Rect(Swidth / 2 - 640, 0, Swidth, Sheight), quit_);
+		if (GUI.Button(new Rect(Swidth - 1060, Sheight - 330, 330, 90), string.Empty, yes_))
 		{
 			Application.Quit();
 		}
-		if (GUI.Button(new Rect((float)((int)(Swidth - 530)), (float)((int)(Sheight - 330)), (float)((int)330), (float)((int)90)), string.Empty, no_))
+		if (GUI.Button(new Rect(Swidth - 530, Sheight - 330, 330, 90), string.Empty, no_))
 		{
 			quit_bool = false;
 		}
@@ -141,13 +141,13 @@ public class MainUi : MonoBehaviour
 	/// </summary>
 	public virtual void PowerBar()
 	{
-		GUI.BeginGroup(new Rect((float)(Swidth / 2 - p1_progressBarEmpty.width / 2), (float)(Sheight / 2 + 300), (float)((int)p1_progressBarEmpty.width), (float)((int)p1_progressBarEmpty.height)));
-		GUI.Box(new Rect((float)0, (float)0, (float)((int)p1_progressBarEmpty.width), (float)((int)p1_progressBarEmpty.height)), p1_progressBarEmpty, empty);
-		GUI.BeginGroup(new Rect((float)(Swidth / 2 - p1_progressBarEmpty.width / 2), (float)(Sheight / 2 + 150), (float)(p1_progressBarFull.width * power_), (float)((int)p1_progressBarFull.height)));
-		GUI.Box(new Rect((float)0, (float)0, (float)((int)p1_progressBarFull.width), (float)((int)p1_progressBarFull.height)), p1_progressBarFull, empty);
+		GUI.BeginGroup(new Rect(Swidth / 2 - p1_progressBarEmpty.width / 2, Sheight / 2 + 300, p1_progressBarEmpty.width, p1_progressBarEmpty.height));
+		GUI.Box(new Rect(0, 0, p1_progressBarEmpty.width, p1_progressBarEmpty.height), p1_progressBarEmpty, empty);
+		GUI.BeginGroup(new Rect(Swidth / 2 - p1_progressBarEmpty.width / 2, Sheight / 2 + 150, p1_progressBarFull.width * power_, p1_progressBarFull.height));
+		GUI.Box(new Rect(0, 0, p1_progressBarFull.width, p1_progressBarFull.height), p1_progressBarFull, empty);
 		GUI.EndGroup();
-		GUI.BeginGroup(new Rect((float)0, (float)0, (float)(p1_progressBarFull.width * power_), (float)((int)p1_progressBarFull.height)));
-		GUI.Box(new Rect((float)0, (float)0, (float)((int)p1_progressBarFull.width), (float)((int)p1_progressBarFull.height)), p1_progressBarFull, empty);
+		GUI.BeginGroup(new Rect(0, 0, p1_progressBarFull.width * power_, p1_progressBarFull.height));
+		GUI.Box(new Rect(0, 0, p1_progressBarFull.width, p1_progressBarFull.height), p1_progressBarFull, empty);
 		GUI.EndGroup();
 		GUI.EndGroup();
 	}
@@ -155,10 +155,10 @@ public class MainUi : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		// Must run before any drawing so every Rect below is in 1280x800 design units.
-		AutoResize((int)Swidth, (int)Sheight);
+		AutoResize(Swidth, Sheight);
 		if (splash_)
 		{
-			GUI.DrawTexture(new Rect((float)(Swidth / 2 - 640), (float)0, (float)((int)1280), (float)((int)800)), MainBGLoading);
+			GUI.DrawTexture(new Rect(Swidth / 2 - 640, 0, Swidth, Sheight), MainBGLoading);
 			PowerBar();
 		}
 		else
@@ -170,12 +170,12 @@ public class MainUi : MonoBehaviour
 			}
 			if (!quit_bool)
 			{
-				GUI.DrawTexture(new Rect((float)(Swidth / 2 - 640), (float)0, (float)((int)1280), (float)((int)800)), MainBG);
+				GUI.DrawTexture(new Rect(Swidth / 2 - 640, 0, Swidth, Sheight), MainBG);
 				if (PlayerPrefs.GetInt("Sound", 0) == 0)
 				{
 					// Buttons are anchored from the right and bottom of the design space; for
 					// example, Swidth - 256 - 9 gives x 1015.
-					if (GUI.Button(new Rect((float)((int)(Swidth - 256 - 9)), (float)((int)(Sheight - 420 - 20)), (float)((int)220), (float)((int)80)), string.Empty, Sound_))
+					if (GUI.Button(new Rect(Swidth - 256 - 9, Sheight - 420 - 20, 220, 80), string.Empty, Sound_))
 					{
 						PlayerPrefs.SetInt("Sound", 1);
 						objsound_.audio.Stop();
@@ -185,7 +185,7 @@ public class MainUi : MonoBehaviour
 						}
 					}
 				}
-				else if (GUI.Button(new Rect((float)((int)(Swidth - 256 - 9)), (float)((int)(Sheight - 420 - 20)), (float)((int)220), (float)((int)80)), string.Empty, Sound_off))
+				else if (GUI.Button(new Rect(Swidth - 256 - 9, Sheight - 420 - 20, 220, 80), string.Empty, Sound_off))
 				{
 					sound_clip.audio.Play();
 					objsound_.audio.Play();
@@ -196,7 +196,7 @@ public class MainUi : MonoBehaviour
 						this.gameObject.SendMessage("ButtonPressed", "Sound_Off");
 					}
 				}
-				if (GUI.Button(new Rect((float)((int)(Swidth - 1265)), (float)((int)(Sheight - 120)), (float)((int)100), (float)((int)100)), string.Empty, Rate_))
+				if (GUI.Button(new Rect(Swidth - 1265, Sheight - 120, 100, 100), string.Empty, Rate_))
 				{
 					Application.OpenURL("https://store.example/apps/details?id=com.example.bikeracer");
 					if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
@@ -208,7 +208,7 @@ public class MainUi : MonoBehaviour
 						sound_clip.audio.Play();
 					}
 				}
-				if (GUI.Button(new Rect((float)((int)(Swidth - 256 - 9)), (float)((int)(Sheight - 320 - 20)), (float)((int)220), (float)((int)80)), string.Empty, Share_))
+				if (GUI.Button(new Rect(Swidth - 256 - 9, Sheight - 320 - 20, 220, 80), string.Empty, Share_))
 				{
 					SocialNetworks.ShareURL("Real Bike Racer: Battle Mania", "https://store.example/apps/details?id=com.example.bikeracer");
 					if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
@@ -220,7 +220,7 @@ public class MainUi : MonoBehaviour
 						sound_clip.audio.Play();
 					}
 				}
-				if (GUI.Button(new Rect((float)((int)(Swidth - 256 - 9)), (float)((int)(Sheight - 220 - 20)), (float)((int)220), (float)((int)80)), string.Empty, More_))
+				if (GUI.Button(new Rect(Swidth - 256 - 9, Sheight - 220 - 20, 220, 80), string.Empty, More_))
 				{
 					Application.OpenURL("https://store.example/apps/developer?id=Example+Studio");
 					if (PlayerPrefs.GetInt("SendAnalytics", 0) == 0)
@@ -232,7 +232,7 @@ public class MainUi : MonoBehaviour
 						sound_clip.audio.Play();
 					}
 				}
-				if (GUI.Button(new Rect((float)((int)(Swidth - 360)), (float)((int)(Sheight - 140 - 10)), (float)((int)320), (float)((int)100)), string.Empty, play_))
+				if (GUI.Button(new Rect(Swidth - 360, Sheight - 140 - 10, 320, 100), string.Empty, play_))
 				{
 					// Flags the second interstitial for showing, only on even counter values,
 					// matching the request in Start.
@@ -326,7 +326,7 @@ public class MainUi : MonoBehaviour
 	/// </summary>
 	public static void AutoResize(int screenWidth, int screenHeight)
 	{
-		Vector2 resizeRatio = new Vector2((float)Screen.width / UnityBuiltins.parseFloat(screenWidth), (float)Screen.height / UnityBuiltins.parseFloat(screenHeight));
+		Vector2 resizeRatio = new Vector2(Screen.width / UnityBuiltins.parseFloat(screenWidth), Screen.height / UnityBuiltins.parseFloat(screenHeight));
 		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(resizeRatio.x, resizeRatio.y, 1f));
 	}
 	
