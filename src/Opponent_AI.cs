@@ -169,16 +169,14 @@ public class Opponent_AI : MonoBehaviour
 		temp.y = y_val;
 		gameObject.transform.localEulerAngles = temp;
 		
-		int k = 0;
 		// X and Z tilt are zeroed every frame so collisions cannot leave the car rolled or
 		// pitched.
 		temp = gameObject.transform.eulerAngles;
-		temp.x = k;
+		temp.x = 0;
 		gameObject.transform.eulerAngles = temp;
 		
-		k = 0;
 		temp = gameObject.transform.eulerAngles;
-		temp.z = k;
+		temp.z = 0;
 		gameObject.transform.eulerAngles = temp;
 	}
 	

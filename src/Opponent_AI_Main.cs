@@ -37,7 +37,7 @@ public class Opponent_AI_Main : MonoBehaviour
 	void Update ()
 	{
 		float kphVal = rigidbody.velocity.magnitude * 3.6f; 
-			// The timer counts down while Ai_ is false too; it only ticks when Ai_ is set.
+			// The timer only ticks while Ai_ is set.
 			if (Ai_)
 			{
 				if(timer_ <= 0)
@@ -132,14 +132,12 @@ public class Opponent_AI_Main : MonoBehaviour
 		temp.y = y_val;
 		gameObject.transform.localEulerAngles = temp;
 		// Clearing X and Z each frame keeps the car upright after bumps.
-		int k = 0;
 		temp = gameObject.transform.eulerAngles;
-		temp.x = k;
+		temp.x = 0;
 		gameObject.transform.eulerAngles = temp;
 		
-		k = 0;
 		temp = gameObject.transform.eulerAngles;
-		temp.z = k;
+		temp.z = 0;
 		gameObject.transform.eulerAngles = temp;
 	}
 	
