@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The game's jobs, one test each, then the rules they rest on: every test loads its scene through the
+/// Each part of the game, one test each, then the rules they rest on: every test loads its scene through the
 /// start's builders and runs the engine stand-in's frames, from empty PlayerPrefs.
 /// </summary>
 public class GameTests
